@@ -371,6 +371,11 @@ public class NewLevel : MonoBehaviour
 
     public void SelectLevel(int pageNum = 1)
     {
+        LevelSelection.transform.parent.gameObject.SetActive(true);
+        for (int i = 0; i < LevelSelection.transform.childCount; i++)
+        {
+            LevelSelection.transform.GetChild(i).gameObject.SetActive(i == pageNum - 1);
+        }
     }
 
     public void GoToOptionPage()

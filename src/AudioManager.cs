@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AudioManager : MonoBehaviour
+{
+    public AudioSource FireBulletEffect;
+
+    public void PlayFireBulletEffect()
+    {
+        FireBulletEffect.Play();
+    }
+}
