@@ -189,8 +189,7 @@ public static class Scenes
         GameObject canvas = Common(false);
         GameObject portal = Obj("Portal", null, new Vector3(0, 0, 50));
         Obj("GFX", portal);
-        Trigger("PortalTrigger", portal, new Vector3(0, 0, 50), new Vector3(10, 10, 4));
-        var random = portal.transform.Find("PortalTrigger").gameObject.AddComponent<RandomPortal>();
+        var random = Trigger("PortalTrigger", portal, new Vector3(0, 0, 50), new Vector3(10, 10, 4)).gameObject.AddComponent<RandomPortal>();
         random.WhiteImage = Obj("WhiteImage", canvas);
         random.WhiteImage.AddComponent<Animation>();
         random.PercentageText = Obj("Percentage", canvas).AddComponent<Text>();

@@ -145,6 +145,7 @@ public class JobTests
         Assert.Null(Find("FrontPage"));
         Click("Back");
         Assert.Null(Find("LevelCube"));
+        Assert.NotNull(Find("FrontPage"));
         Click("Options");
         Assert.Null(Find("FrontPage"));
         Assert.NotNull(Find("OptionPage"));
@@ -295,7 +296,9 @@ public class JobTests
         Load("Basic1");
         Host.Type("w");
         Host.Run(1);
+        GameObject hint = Find("NoMoreHint");
         Click("NoMoreHint");
+        Assert.False(hint.activeSelf);
         Host.Frame();
         Assert.Null(Find("TutorialPanel"));
         Assert.Equal("false", PlayerPrefs.GetString("IsBasic1TutorialEnabled"));

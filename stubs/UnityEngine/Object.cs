@@ -18,26 +18,23 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
+        // Only == and != see a destroyed object as null; Equals keeps to identity.
         public override bool Equals(object o) => base.Equals(o);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            var made = new List<GameObject>();
-            GameObject copy = Copy((GameObject)(Object)original, parent, made);
-            copy.name = original.name + "(Clone)";
-            Host.Wake(made);
-            return (T)(Object)copy;
-        }
+        public static T Instantiate<T>(T original) where T : Object => Place(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Place(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Instantiate(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+            Place(original, null, position);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            Place(original, parent, position);
+
+        static T Place<T>(T original, Transform parent, Vector3? position) where T : Object
         {
             var made = new List<GameObject>();
             GameObject copy = Copy((GameObject)(Object)original, parent, made);
             copy.name = original.name + "(Clone)";
-            copy.transform.position = position;
+            if (position.HasValue) copy.transform.position = position.Value;
             Host.Wake(made);
             return (T)(Object)copy;
         }
