@@ -35,9 +35,9 @@ public static class Scenes
         return go;
     }
 
-    static UI_individual_page Page(string name, GameObject parent, bool active = false)
+    static UI_individual_page Page(string name, GameObject parent)
     {
-        return Obj(name, parent, active: active).AddComponent<UI_individual_page>();
+        return Obj(name, parent, active: false).AddComponent<UI_individual_page>();
     }
 
     static void Link(GameObject button, UI_individual_page next)
