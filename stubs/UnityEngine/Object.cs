@@ -91,9 +91,10 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == activeSelf) return;
+            // What changes is what is shown while this object is.
+            activeSelf = true;
             List<GameObject> changed = Subtree().Where(g => g.activeInHierarchy).ToList();
             activeSelf = value;
-            if (value) changed = Subtree().Where(g => g.activeInHierarchy).ToList();
             if (!live) return;
             if (value) Host.Wake(changed);
             else foreach (MonoBehaviour m in changed.SelectMany(g => g.components).OfType<MonoBehaviour>())
@@ -152,17 +153,19 @@ namespace UnityEngine
 
         internal void Call(string method, params object[] args)
         {
-            MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo m = Method(method);
             if (m == null) return;
             try { m.Invoke(this, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
 
+        MethodInfo Method(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
         public void StartCoroutine(IEnumerator routine) => Host.Start(new Host.Routine { owner = this, body = routine });
         public void StartCoroutine(string methodName) => Host.Start(new Host.Routine
         {
             owner = this, name = methodName,
-            body = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null)
+            body = (IEnumerator)Method(methodName).Invoke(this, null)
         });
         public void StopCoroutine(IEnumerator routine) => Host.routines.RemoveAll(r => r.body == routine);
         public void StopCoroutine(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.name == methodName);
