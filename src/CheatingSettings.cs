@@ -137,7 +137,7 @@ public class CheatingSettings : MonoBehaviour
                 t-=Time.deltaTime;
                 // Each key must arrive within waitTime seconds of the previous one; t starts at 0,
                 // so the first press after load is ignored until the timer is reset.
-                if(Input.GetKeyDown(ActivationCode[pointer].ToString())&& t>0)
+                if(Input.GetKeyDown(ActivationCode[pointer]==' ' ? "space" : ActivationCode[pointer].ToString())&& t>0)
                 {
                     // pointer only reaches the last index, so ActivationCode[pointer] stays in
                     // range; an empty code would throw.

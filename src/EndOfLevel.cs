@@ -21,7 +21,7 @@ public class EndOfLevel : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         //show exit button
 

@@ -17,12 +17,7 @@ public class GameManagrer : MonoBehaviour
 
     public void GameStart()
     {
-        // The TutorialManager disables itself when no tutorial is wanted on this level.
-        TutorialManager tutorialManager = GetComponent<TutorialManager>();
-        if (tutorialManager.enabled)
-        {
-            tutorialManager.StartDelayForTutorial();
-        }
+        GetComponent<TutorialManager>().StartDelayForTutorial();
     }
 
     public void GameWon()

@@ -145,7 +145,7 @@ public class NewLevel : MonoBehaviour
             int count = LevelSelection.transform.childCount;
             for (int j = 0; j < count; j++)
             {
-                Destroy(LevelSelection.transform.GetChild(0));
+                DestroyImmediate(LevelSelection.transform.GetChild(0).gameObject);
             }
         }
         // Unlock all levels

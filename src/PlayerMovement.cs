@@ -18,12 +18,13 @@ public class PlayerMovement : MonoBehaviour
             }
             return;
         }
+        // The menu stores the keys; a level started on its own uses the same defaults.
         float side = 0;
-        if (Input.GetKey(PlayerPrefs.GetString("LeftKey")))
+        if (Input.GetKey(PlayerPrefs.GetString("LeftKey", "a")))
         {
             side -= SideSpeed;
         }
-        if (Input.GetKey(PlayerPrefs.GetString("RightKey")))
+        if (Input.GetKey(PlayerPrefs.GetString("RightKey", "d")))
         {
             side += SideSpeed;
         }

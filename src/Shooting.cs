@@ -21,6 +21,7 @@ public class Shooting : ReleaseSkillTouch
 	Material normalMaterial;
 	string skillReleasingKey;
 	int bulletCount;
+	float backwardEffectForce;
 
 	AudioManager audio_manager;
 	
@@ -38,7 +39,7 @@ public class Shooting : ReleaseSkillTouch
 		skillReleasingKey=PlayerPrefs.GetString("Skill-Releasing");
 
 		//  Magic quick fix
-		BackwardEffectForce*=player.GetComponent<Rigidbody>().mass;
+		backwardEffectForce=BackwardEffectForce*player.GetComponent<Rigidbody>().mass;
 		//  Not a phone: shoot once on enable
 		if(!GameManagrer.singleton.GetComponent<DeviceManager>().IsPhone){
 				
@@ -95,7 +96,7 @@ public class Shooting : ReleaseSkillTouch
 			
 		}
 		//	Make player push back when shoot
-		Vector3 forceBack=new Vector3(0,0,-BackwardEffectForce);
+		Vector3 forceBack=new Vector3(0,0,-backwardEffectForce);
 		// Impulse is scaled by player mass on enable, so 100 on a mass-2 body becomes 200 and
 		// gives the same velocity change for any mass.
 		player.GetComponent<Rigidbody>().AddForce(forceBack,ForceMode.Impulse);

@@ -42,6 +42,7 @@ public class TutorialManager : MonoBehaviour
         }
         else
         {
+            IsTutorialRequired = false;
             gameObject.GetComponent<TutorialManager>().enabled = false;
         }
     }

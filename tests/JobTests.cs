@@ -79,7 +79,7 @@ public class JobTests
         Get<NewLevel>().GenerateLevelUI();
         Host.Frame();
         Assert.Equal(4, Get<NewLevel>().LevelSelection.transform.childCount);
-        Assert.Same(first, Page(1));
+        Assert.NotSame(first, Page(1));
     }
 
     [Fact]
@@ -310,6 +310,7 @@ public class JobTests
             Host.Run(1.5f);
             Assert.Null(Find("TutorialPanel"));
             Assert.False(Find("Player").GetComponent<Rigidbody>().isKinematic);
+            Assert.False(Get<TutorialManager>().IsPausedTime);
         }
     }
 
@@ -437,6 +438,10 @@ public class JobTests
         Assert.Same(skills.NormalMaterial, player.GetComponent<Renderer>().material);
         Host.Type("j");
         Assert.Equal(3, Count("Bullet(Clone)"));
+        // Enabled again, the push-back is the same.
+        body.velocity = Vector3.zero;
+        player.GetComponent<Shooting>().enabled = true;
+        Assert.Equal(-100, body.velocity.z, 3);
     }
 
     [Fact]

@@ -62,7 +62,7 @@ namespace UnityEngine
         }
 
         public static void Run(float seconds) { for (float t = 0.001f; t < seconds; t += 0.02f) Frame(); }
-        public static void Type(string keys) { foreach (char key in keys) { Input.Down.Add(key.ToString()); Frame(); } }
+        public static void Type(string keys) { foreach (char key in keys) { Input.Down.Add(key == ' ' ? "space" : key.ToString()); Frame(); } }
         public static void Click(string name)
         {
             Input.MouseDown = true;
@@ -110,7 +110,7 @@ namespace UnityEngine
             foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) m.Call(message, a);
         }
 
-        static void DestroyNow(Object target)
+        internal static void DestroyNow(Object target)
         {
             if (target.destroyed) return;
             if (target is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }

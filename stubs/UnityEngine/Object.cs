@@ -62,6 +62,7 @@ namespace UnityEngine
             if (obj is Transform) Debug.LogError("Destroying the transform component is not allowed.");
             else Host.destroys.Add((obj, Time.time + t));
         }
+        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
         public static T FindObjectOfType<T>() where T : Object =>
             GameObject.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();

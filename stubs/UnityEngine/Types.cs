@@ -62,9 +62,12 @@ namespace UnityEngine
         public static HashSet<string> Down = new HashSet<string>(), Held = new HashSet<string>();
         public static bool MouseDown;
         public static List<Touch> Touches = new List<Touch>();
-        public static bool GetKeyDown(string name) => Down.Contains(name);
+        public static bool GetKeyDown(string name) => Down.Contains(Known(name));
         public static bool GetKeyDown(KeyCode key) => Down.Contains(key.ToString().ToLower());
-        public static bool GetKey(string name) => Down.Contains(name) || Held.Contains(name);
+        public static bool GetKey(string name) => Down.Contains(Known(name)) || Held.Contains(name);
+        // A key is named by its character or by a word such as "space"; a blank name is unknown.
+        static string Known(string name) =>
+            string.IsNullOrWhiteSpace(name) ? throw new ArgumentException("Input Key named: " + name + " is unknown") : name;
         public static bool GetMouseButtonDown(int button) => button == 0 && MouseDown;
         public static bool anyKeyDown => Down.Count > 0 || MouseDown;
         public static int touchCount => Touches.Count;
