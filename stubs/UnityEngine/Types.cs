@@ -64,7 +64,7 @@ namespace UnityEngine
         public static List<Touch> Touches = new List<Touch>();
         public static bool GetKeyDown(string name) => Down.Contains(Known(name));
         public static bool GetKeyDown(KeyCode key) => Down.Contains(key.ToString().ToLower());
-        public static bool GetKey(string name) => Down.Contains(Known(name)) || Held.Contains(name);
+        public static bool GetKey(string name) => GetKeyDown(name) || Held.Contains(name);
         // A key is named by its character or by a word such as "space"; a blank name is unknown.
         static string Known(string name) =>
             string.IsNullOrWhiteSpace(name) ? throw new ArgumentException("Input Key named: " + name + " is unknown") : name;
