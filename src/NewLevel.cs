@@ -69,24 +69,24 @@ public class NewLevel : MonoBehaviour
         // Initializing level percent
         for (int i = 1; i <= LevelCount; i++)
         {
-            string j;
+            string levelNumber;
             // Keys are zero-padded to two digits: level 3 reads "Level03Percent", level 12 reads
             // "Level12Percent".
             if (i < 10)
             {
-                j = "0" + i.ToString();
+                levelNumber = "0" + i.ToString();
             }
             else
             {
-                j = i.ToString();
+                levelNumber = i.ToString();
             }
-            if (!PlayerPrefs.HasKey("Level" + j + "Percent"))
+            if (!PlayerPrefs.HasKey("Level" + levelNumber + "Percent"))
             {
-                PlayerPrefs.SetInt("Level" + j + "Percent", 0);
+                PlayerPrefs.SetInt("Level" + levelNumber + "Percent", 0);
             }
             else
             {
-                if (PlayerPrefs.GetInt("Level" + j + "Percent") == 100 && i <= 10)
+                if (PlayerPrefs.GetInt("Level" + levelNumber + "Percent") == 100 && i <= 10)
                 {
                     completedNum++;
                 }
@@ -294,11 +294,11 @@ public class NewLevel : MonoBehaviour
         // Found by the name Unity gives an instantiated copy ("(Clone)" suffix). Renaming the
         // prefab breaks this lookup and would create a second final page.
         Transform finalpage = LevelSelection.transform.Find("FinalLevelPage(Clone)");
-        string csc = Data.LevelCategories[Data.LevelCategories.Length - 1];
-        int cncount = LevelDictionary[Data.LevelCategories[Data.LevelCategories.Length - 1]].Count;
+        string lastCategory = Data.LevelCategories[Data.LevelCategories.Length - 1];
+        int lastCategoryLevelCount = LevelDictionary[lastCategory].Count;
         // The final page opens once the last slot of the last category reaches 100, or when all
         // levels are unlocked.
-        if (PlayerPrefs.GetInt(csc + cncount.ToString() + "Percent", 0) == 100 || UnlockAllLevels)
+        if (PlayerPrefs.GetInt(lastCategory + lastCategoryLevelCount.ToString() + "Percent", 0) == 100 || UnlockAllLevels)
         {
             if (finalpage == null)
             {
