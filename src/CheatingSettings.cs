@@ -101,8 +101,7 @@ public class CheatingSettings : MonoBehaviour
     public void SetGyroMode()
     {
         //  Control Modes - gyro or swipe
-        int val=(int)gyroSlider.value;
-        PlayerPrefs.SetInt("GyroMode",val);
+        PlayerPrefs.SetInt("GyroMode",(int)gyroSlider.value);
     }
     public void SetAccessToAllLevels()
     {

@@ -60,8 +60,7 @@ public class RandomPortal : MonoBehaviour
                 for (i = 0; i < 100; i++)
                 {
                     int index = UnityEngine.Random.Range(0, GameScenes.Length);
-                    bool trigger = (GameScenes[index] != null) && (index != currentSceneNum);
-                    if (trigger)
+                    if ((GameScenes[index] != null) && (index != currentSceneNum))
                     {
                         if (currentSceneNum != -1)
                         {

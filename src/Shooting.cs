@@ -71,7 +71,7 @@ public class Shooting : ReleaseSkillTouch
 				
 				if(bulletCount<=0)
 				{
-					this.gameObject.GetComponent<Shooting>().enabled=false;
+					this.enabled=false;
 				}
 		}
 	}

@@ -37,13 +37,13 @@ public class TutorialManager : MonoBehaviour
             else
             {
                 // Disabling the component also stops Update.
-                gameObject.GetComponent<TutorialManager>().enabled = false;
+                enabled = false;
             }
         }
         else
         {
             IsTutorialRequired = false;
-            gameObject.GetComponent<TutorialManager>().enabled = false;
+            enabled = false;
         }
     }
 
