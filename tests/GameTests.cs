@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the game, through the example's scenes as a player drives them, then the rules they rest on.
-public class JobTests
+// One test for each thing the game does, through the example's scenes as a player drives them, then the rules they rest on.
+public class GameTests
 {
     // A freshly loaded scene on a PC, with only these prefs, after its first frame.
     static void Load(string scene, params (string key, object value)[] prefs)
